@@ -3,10 +3,8 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using Brabbles;
 using Microsoft.Phone.Controls;
 
@@ -96,11 +94,13 @@ namespace BubbleBurst
             if (initailCheck())
             {
                 MessageBox.Show("You win" + Environment.NewLine + "Your Score: " + tool.Score.ToString(), "Game Over", MessageBoxButton.OK);
+                checkHighScores(tool.Score);
                 NavigationService.GoBack();
             }
             else if (!thereAreMoves())
             {
                 MessageBox.Show("Game Over Sucker!" + Environment.NewLine + "Your Score: " + tool.Score.ToString(), "Game Over", MessageBoxButton.OK);
+                checkHighScores(tool.Score);
                 NavigationService.GoBack();
             }
         }

@@ -94,6 +94,11 @@ namespace BubbleBurst
             MessageBox.Show(sb.ToString(), "Bubble Burst", MessageBoxButton.OK);
         }
 
+        private void button4_Click(object sender, RoutedEventArgs e)
+        {
+            HighScorers();
+        }
+
 
     }
 }
