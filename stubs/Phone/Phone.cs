@@ -123,7 +123,7 @@ namespace Phone
             }
             catch (Exception exception)
             {
-                if (Application.Current == null || !Application.Current.OnUnhandledException(exception))
+                if (!Application.Current.OnUnhandledException(exception))
                 {
                     throw;
                 }

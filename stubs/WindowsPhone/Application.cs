@@ -15,7 +15,7 @@ namespace System.Windows
 {
     public class Application
     {
-        private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
+        internal static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         public static Application Current { get; private set; }
 

@@ -17,8 +17,6 @@ namespace Microsoft.Phone.Controls
 
     public class PhoneApplicationFrame : ContentControl
     {
-        private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
-
         /// <summary>
         /// The pages left by Navigate, the last one on top.
         /// </summary>
@@ -50,7 +48,7 @@ namespace Microsoft.Phone.Controls
                 return false;
             }
 
-            PhoneApplicationPage page = (PhoneApplicationPage)Activator.CreateInstance(assembly.GetType((string)xaml.Attribute(Xaml + "Class")));
+            PhoneApplicationPage page = (PhoneApplicationPage)Activator.CreateInstance(assembly.GetType((string)xaml.Attribute(Application.Xaml + "Class")));
             page.NavigationService = new NavigationService(this);
             if (Content != null)
             {
