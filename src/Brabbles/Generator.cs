@@ -27,11 +27,12 @@ namespace Brabbles
             return returnValues;
         }
 
+        // One Random serves every call, so colour and run length are drawn apart and generators
+        // made in the same millisecond still differ.
+        private static Random r = new Random();
+
         private int random(int limit)
         {
-            // A new Random seeded from the current millisecond is built on each call, so two calls
-            // in the same millisecond return the same value.
-            Random r = new Random(DateTime.Now.Millisecond);
             // Next treats the upper bound as exclusive, so the result lies in 1 to limit-1.
             return r.Next(1, limit);
         }

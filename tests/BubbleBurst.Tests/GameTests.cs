@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Phone.Controls;
@@ -108,6 +109,11 @@ namespace BubbleBurst.Tests
             Assert.Equal(64, Bubbles().Length);
             Assert.All(Bubbles(), b => Assert.Contains(b.GetColor(), new Tool().Colors));
             Assert.DoesNotContain('.', ReadBoard());
+
+            // Colour and run length are drawn apart, so some colour comes in runs of two and of three;
+            // the first and last runs may be cut short.
+            string[] runs = Regex.Matches(ReadBoard(), @"(.)\1*").Select(m => m.Value).ToArray();
+            Assert.Contains(runs.Skip(1).SkipLast(1).GroupBy(run => run[0]), colour => colour.Select(run => run.Length).Distinct().Count() > 1);
         }
 
         [Fact]
