@@ -465,11 +465,11 @@ namespace BubbleBurst
 
                             to.Background = from.Background;
                             to.IsFree = from.GetState();
-                            to.Color1 = from.GetColor();
+                            to.Color = from.GetColor();
 
                             from.IsFree = true;
                             from.Background = null;
-                            from.Color1 = "";
+                            from.Color = "";
                         }
                     }
                 }
@@ -620,12 +620,12 @@ namespace BubbleBurst
         public void MoveBubble(ZalviLor.Bubble from, ZalviLor.Bubble to)
         {
             to.Background = from.Background;
-            to.Color1 = from.GetColor();
+            to.Color = from.GetColor();
             to.IsFree = from.GetState();
 
             from.IsFree = true;
             from.Background = null;
-            from.Color1 = "";
+            from.Color = "";
 
         }
 

@@ -21,12 +21,12 @@ namespace ZalviLor
 
         private string position;
 
-        private string Color;
+        private string color;
 
-        public string Color1
+        public string Color
         {
-            get { return Color; }
-            set { Color = value; }
+            get { return color; }
+            set { color = value; }
         }
 
         public Bubble()
