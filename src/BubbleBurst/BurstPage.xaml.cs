@@ -91,7 +91,7 @@ namespace BubbleBurst
             AddToScore(hitCounts);
             // An empty grid means a win; this is tested before the move check because an empty
             // grid also has no moves.
-            if (initailCheck())
+            if (GridIsEmpty())
             {
                 MessageBox.Show("You win" + Environment.NewLine + "Your Score: " + tool.Score.ToString(), "Game Over", MessageBoxButton.OK);
                 checkHighScores(tool.Score);
@@ -521,7 +521,7 @@ namespace BubbleBurst
         /// </summary>
         public bool thereAreMoves()
         {
-            if (initailCheck() || !checkMoves())
+            if (GridIsEmpty() || !checkMoves())
             {
 
 
@@ -554,7 +554,7 @@ namespace BubbleBurst
             return false;
         }
 
-        public bool initailCheck()
+        public bool GridIsEmpty()
         {
             foreach (ZalviLor.Bubble bb in BubbleContainer.Children)
             {
